@@ -204,12 +204,12 @@ public partial class RMScript : RandomMap
         else if (nMinAge == nMaxAge && nMinAge > 1)
         {
             // Check One Age Lower
-            outputUnitType = Core_GetCivUnitBySubType(playerId, subType, (nMinAge - 1), (nMinAge - 1));
+            outputUnitType = Core_GetCivUnitBySubTypeNoAdvisors(playerId, subType, (nMinAge - 1), (nMinAge - 1));
         }
         else if (nMinAge != 1 || nMaxAge != 4)
         {
             // Check All the Ages (if not already checked)
-            outputUnitType = Core_GetCivUnitBySubType(playerId, subType, 1, 4);
+            outputUnitType = Core_GetCivUnitBySubTypeNoAdvisors(playerId, subType, 1, 4);
         }
         Info("UtilsCH Core_GetCivUnitBySubType: CIV[" + playerCiv + "]SubType[" + factorySubType + "] UnitType[" + outputUnitType + "]");
 
@@ -876,6 +876,7 @@ public partial class RMScript : RandomMap
     private readonly float[] _gtNuggetRangedDps = new float[5] { 0.15f, 0.15f, 0.27f, 0.55f, 0.7f };
     private readonly string _gtPlayerTier = "GT_PlayerTier";
     private readonly int _gtStartingPlayerLevel = 20;
+    private int _gtPlayerLevel;
 
     // 2/7. UnitGroup
     private int m_CurrentCampIndex = 1001;
@@ -885,4 +886,12 @@ public partial class RMScript : RandomMap
     private int m_CurrentObjectIndex = 1;
     private int m_CurrentAreaIndex = 1;
     private int m_MaxPopAllowed = 180;
+
+    // .. Map settings, read in Main
+    private bool _bIsLegendary;
+    private bool _bIsRepeat;
+    private bool _bIsElite;
+    private int _mainPlayerId;
+    private int _coopPlayerId;
+    private bool _isMapCoop;
 }
