@@ -36,12 +36,12 @@ public partial class RMScript : RandomMap
             else if (bIsElite || bIsLegendary)
             {
                 CreateTrigger("p" + playerId + "setWallsAndTowersToAge4", true, true);
-                // Ages 1 through 4 are each set to status 2, so every wall and tower tier is
+                // Ages 1 through 4 are each set active, so every wall and tower tier is
                 // granted at once rather than progressively.
                 for (int age = 1; age <= 4; ++age)
                 {
-                    TriggerEffect_SetTechStatus(playerId, UtilsCH_GetMiscTechByTypeAndAge(playerId, MiscTechType.TechWAL, age), 2);
-                    TriggerEffect_SetTechStatus(playerId, UtilsCH_GetMiscTechByTypeAndAge(playerId, MiscTechType.TechTOW, age), 2);
+                    TriggerEffect_SetTechStatus(playerId, UtilsCH_GetMiscTechByTypeAndAge(playerId, MiscTechType.TechWAL, age), m_TechStatusActive);
+                    TriggerEffect_SetTechStatus(playerId, UtilsCH_GetMiscTechByTypeAndAge(playerId, MiscTechType.TechTOW, age), m_TechStatusActive);
                 }
             }
 
@@ -81,25 +81,25 @@ public partial class RMScript : RandomMap
     {
         CreateTrigger("p" + playerId + "setWallsAndTowersToAgeS", true, true);
 
-        TriggerEffect_SetTechStatus(playerId, 53, 2);
-        TriggerEffect_SetTechStatus(playerId, 54, 2);
-        TriggerEffect_SetTechStatus(playerId, 268, 2);
+        TriggerEffect_SetTechStatus(playerId, 53, m_TechStatusActive);
+        TriggerEffect_SetTechStatus(playerId, 54, m_TechStatusActive);
+        TriggerEffect_SetTechStatus(playerId, 268, m_TechStatusActive);
 
         // This civ gets its own tech list and returns early so the generic tech ids below are not
         // also applied.
         if (UtilsCH_IsCivMatching(playerId, TechCivilization.TechCivilization_EgyptianWithChariots))
         {
-            TriggerEffect_SetTechStatus(playerId, 1502, 2);
-            TriggerEffect_SetTechStatus(playerId, 1503, 2);
-            TriggerEffect_SetTechStatus(playerId, 1504, 2);
-            TriggerEffect_SetTechStatus(playerId, 302, 2);
+            TriggerEffect_SetTechStatus(playerId, 1502, m_TechStatusActive);
+            TriggerEffect_SetTechStatus(playerId, 1503, m_TechStatusActive);
+            TriggerEffect_SetTechStatus(playerId, 1504, m_TechStatusActive);
+            TriggerEffect_SetTechStatus(playerId, 302, m_TechStatusActive);
             return;
         }
 
-        TriggerEffect_SetTechStatus(playerId, 57, 2);
-        TriggerEffect_SetTechStatus(playerId, 58, 2);
-        TriggerEffect_SetTechStatus(playerId, 59, 2);
-        TriggerEffect_SetTechStatus(playerId, 302, 2);
+        TriggerEffect_SetTechStatus(playerId, 57, m_TechStatusActive);
+        TriggerEffect_SetTechStatus(playerId, 58, m_TechStatusActive);
+        TriggerEffect_SetTechStatus(playerId, 59, m_TechStatusActive);
+        TriggerEffect_SetTechStatus(playerId, 302, m_TechStatusActive);
     }
 
     private void ForcePlayerAgeUp(int playerId, int age, bool upgradeTech)
@@ -128,7 +128,7 @@ public partial class RMScript : RandomMap
                 break;
             }
 
-            TriggerEffect_SetTechStatus(playerId, UtilsCH_GetAgeTechID(playerId, ageIndex), 2);
+            TriggerEffect_SetTechStatus(playerId, UtilsCH_GetAgeTechID(playerId, ageIndex), m_TechStatusActive);
         }
     }
 
