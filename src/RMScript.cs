@@ -62,17 +62,12 @@ public partial class RMScript : RandomMap
                     age5 = 15 * 60.0f;
                 }
 
-                TechLevelSet techLevelSet1 = new TechLevelSet(1);
-                TechLevelSet techLevelSet2 = new TechLevelSet(2);
-                TechLevelSet techLevelSet3 = new TechLevelSet(3);
-                TechLevelSet techLevelSet4 = new TechLevelSet(4);
-
                 // Each TechLevelSet is paired with the next age's time, so set 1 completes at age2
                 // and set 4 at age5.
-                UtilsCH_UpgradeTech(playerId, techLevelSet1, age2, true);
-                UtilsCH_UpgradeTech(playerId, techLevelSet2, age3, true);
-                UtilsCH_UpgradeTech(playerId, techLevelSet3, age4, true);
-                UtilsCH_UpgradeTech(playerId, techLevelSet4, age5, true);
+                UtilsCH_UpgradeTech(playerId, new TechLevelSet(1), age2, true);
+                UtilsCH_UpgradeTech(playerId, new TechLevelSet(2), age3, true);
+                UtilsCH_UpgradeTech(playerId, new TechLevelSet(3), age4, true);
+                UtilsCH_UpgradeTech(playerId, new TechLevelSet(4), age5, true);
             }
         }
     }
@@ -106,8 +101,7 @@ public partial class RMScript : RandomMap
     {
         if (upgradeTech)
         {
-            TechLevelSet techLevelSet = new TechLevelSet(age);
-            UtilsCH_UpgradeTech(playerId, techLevelSet, 0.0f);
+            UtilsCH_UpgradeTech(playerId, new TechLevelSet(age), 0.0f);
         }
 
         // The tech upgrade above still runs for age below 1; only the age trigger is skipped.
@@ -176,7 +170,7 @@ public partial class RMScript : RandomMap
         }
 
         // Get List of possible results
-        List<string> tmpList = new List<string>();
+        List<string> candidateUnitTypes = new List<string>();
         // The requested subtype indexes the civ's factory table, and the factory's
         // UnitProductionType is what units are matched against, so two subtypes can map to the
         // same unit pool.
@@ -188,18 +182,16 @@ public partial class RMScript : RandomMap
             if ((unitTechInfo.SubType == factorySubType) && (!unitTechInfo.IsAdvisor) && (unitTechInfo.MinAge >= nMinAge) && (unitTechInfo.MinAge <= nMaxAge))
             {
                 // Get Unit Type with Prefix
-                string newUnitType = m_CivPrefixArray[civArrayIndex] + unitTechInfo.UnitType;
-                tmpList.Add(newUnitType);
+                candidateUnitTypes.Add(m_CivPrefixArray[civArrayIndex] + unitTechInfo.UnitType);
             }
         }
 
         // Return a Random Unit from the List
-        int tmpListCount = tmpList.Count;
-        if (tmpListCount > 0)
+        if (candidateUnitTypes.Count > 0)
         {
             // RandInt is treated as inclusive at both ends here, so the range 0..Count-1 covers
             // every list entry.
-            outputUnitType = tmpList[RandInt(0, tmpListCount - 1)];
+            outputUnitType = candidateUnitTypes[RandInt(0, candidateUnitTypes.Count - 1)];
         }
         else if (nMinAge == nMaxAge && nMinAge > 1)
         {
@@ -224,9 +216,7 @@ public partial class RMScript : RandomMap
         List<string> units = new List<string>();
         foreach (RandomInfo randomInfo in randomList)
         {
-
-            string unitType = Core_GetCivUnitBySubTypeNoAdvisors(playerId, randomInfo.ThisFactory, randomInfo.MinAge, randomInfo.MaxAge);
-            units.Add(unitType);
+            units.Add(Core_GetCivUnitBySubTypeNoAdvisors(playerId, randomInfo.ThisFactory, randomInfo.MinAge, randomInfo.MaxAge));
         }
 
         // Each entry contributes one candidate, so listing a subtype or RandomInfo twice doubles
@@ -242,9 +232,7 @@ public partial class RMScript : RandomMap
         List<string> units = new List<string>();
         foreach (FactorySubType factorySubType in factorySubTypes)
         {
-
-            string unitType = Core_GetCivUnitBySubTypeNoAdvisors(playerId, factorySubType, minAge, maxAge);
-            units.Add(unitType);
+            units.Add(Core_GetCivUnitBySubTypeNoAdvisors(playerId, factorySubType, minAge, maxAge));
         }
 
         // Duplicated subtypes in the list weigh the pick; for example INF01 twice out of four
@@ -616,10 +604,8 @@ public partial class RMScript : RandomMap
         // Don't beautify the map
         SetSkipBeautify(true);
 
-        Class questTargets = new Class("questTargets");
-
         // Externally place some quest things
-        PlaceExternalObjects(questTargets, 5.0f);
+        PlaceExternalObjects(new Class("questTargets"), 5.0f);
 
         UtilsGT_Init();
         _mainPlayerId = VariableGet("MainPlayerID", -1);
