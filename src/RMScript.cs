@@ -798,10 +798,10 @@ public partial class RMScript : RandomMap
     // .. PlayerGrouping
     private Class playerGroupingClass = new Class("player Grouping");
 
-    // 1/3. FightGenerator
+    // .. FightGenerator
     private string m_PopupTextResourceBonus = "{61954}";
 
-    // 2/3. CampHandler
+    // .. CampHandler
     private int m_CurrentCTTriggerIndex = 1001;
     private int m_CurrentCHTriggerIndex = 1001;
     private int m_TechStatusActive = 2;
@@ -847,7 +847,7 @@ public partial class RMScript : RandomMap
         { -1, -1, -1 }, // TechAge_DOT
     };
 
-    // 3/3. Gametype_Handler
+    // .. Gametype_Handler
     private int _gtCurrentTrackingIndex = 1001;
     /// <summary>
     /// With 5 levels per tier, the starting level 20 and the maximum 40 lie on tier boundaries.
@@ -864,7 +864,7 @@ public partial class RMScript : RandomMap
     private readonly int _gtStartingPlayerLevel = 20;
     private int _gtPlayerLevel;
 
-    // 2/7. UnitGroup
+    // .. UnitGroup
     private int m_CurrentCampIndex = 1001;
     private int m_CurrentGroupIndex = 1001;
 
