@@ -294,7 +294,7 @@ public partial class RMScript : RandomMap
             case "Egyptian":
                 return EgyptianRandomUnit(playerId, stage, autoBuildings);
             case "Celtic":
-                return CelticsRandomUnit(playerId, stage, autoBuildings);
+                return CelticRandomUnit(playerId, stage, autoBuildings);
             case "Persian":
                 return PersianRandomUnit(playerId, stage, autoBuildings);
             case "Babylonian":
@@ -407,7 +407,7 @@ public partial class RMScript : RandomMap
         throw new Exception("No Stage Found");
     }
 
-    private string CelticsRandomUnit(int playerId, EnumGameOfUnit stage, bool autoBuildings)
+    private string CelticRandomUnit(int playerId, EnumGameOfUnit stage, bool autoBuildings)
     {
         switch (stage)
         {
